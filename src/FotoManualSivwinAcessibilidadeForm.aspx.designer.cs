@@ -1,0 +1,21 @@
+namespace SIVApp
+{
+    public partial class FotoManualSivwinAcessibilidadeForm
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead head1;
+
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+
+        protected global::AjaxControlToolkit.ToolkitScriptManager toolkitScriptManager;
+
+        protected global::System.Web.UI.WebControls.FormView formView;
+
+        protected global::System.Web.UI.WebControls.Label tituloFotoLabel;
+
+        protected global::System.Web.UI.HtmlControls.HtmlButton salvarButton;
+
+        protected global::System.Web.UI.HtmlControls.HtmlButton salvarHiddenButton;
+
+        protected global::Csla.Web.CslaDataSource formCslaDataSource;
+    }
+}
