@@ -1,6 +1,6 @@
 using System.Web.UI;
 
-using TalberiaCoreSF;
+using OtimizaCoreSF;
 
 namespace SIVApp.Core
 {
@@ -24,7 +24,7 @@ namespace SIVApp.Core
             // The literal braces of the JavaScript object are passed as format arguments, because
             // string.Format would otherwise read them as placeholders. For example, {0} becomes
             // "{" and {6} becomes the closing "}".
-            const string template = @"parent.modal.show( {0} target: '#modal-confirmation', title: '{1}', description: '{2}', message: '{3}', icon:'icon-question-circle', callback: function() {4} window.console.log('Callback'); {5} {6})";
+            const string template = @"parent.modal.show( {0} target: '#modal-confirmation', title: '{1}', description: '{2}', message: '{3}', icon:'icon-question-circle', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
             // Line breaks become <br> so they render inside the modal.
             mensagem = mensagem.Replace("\r\n", "<br>");
@@ -51,7 +51,7 @@ namespace SIVApp.Core
         {
             // This uses the same brace-as-argument format as MostrarConfirmacao, with the warning
             // icon.
-            const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-exclamation-triangle', callback: function() {4} window.console.log('Callback'); {5} {6})";
+            const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-exclamation-triangle', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
             mensagem = mensagem.Replace("\r\n", "<br>");
             mensagem = mensagem.Replace('\'', '"');
@@ -74,7 +74,7 @@ namespace SIVApp.Core
         public static void MostrarInformacao(Page pagina, string titulo, string subtitulo, string mensagem)
         {
             // This uses the same format as the other modals, with the information icon.
-            const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-exclamation-circle', callback: function() {4} window.console.log('Callback'); {5} {6})";
+            const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-exclamation-circle', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
             mensagem = mensagem.Replace("\r\n", "<br>");
             mensagem = mensagem.Replace('\'', '"');
@@ -95,7 +95,7 @@ namespace SIVApp.Core
         public static void MostrarSucesso(Page pagina, string titulo, string subtitulo, string mensagem)
         {
             // This uses the same format as the other modals, with the check icon.
-            const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-check', callback: function() {4} window.console.log('Callback'); {5} {6})";
+            const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-check', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
             mensagem = mensagem.Replace("\r\n", "<br>");
             mensagem = mensagem.Replace('\'', '"');
@@ -116,7 +116,7 @@ namespace SIVApp.Core
         public static void MostrarErro(Page pagina, string titulo, string subtitulo, string mensagem)
         {
             // This uses the same format as the other modals, with the error icon.
-            const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-frown-o', callback: function() {4} window.console.log('Callback'); {5} {6})";
+            const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-frown-o', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
             mensagem = mensagem.Replace("\r\n", "<br>");
             mensagem = mensagem.Replace('\'', '"');
@@ -137,11 +137,11 @@ namespace SIVApp.Core
         {
             // The icon depends on the message type: a validation error gets the warning icon, a
             // business error gets the error icon, and a fatal or any other type gets the bug icon.
-            const string templateAviso = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-exclamation-triangle', callback: function() {4} window.console.log('Callback'); {5} {6})";
+            const string templateAviso = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-exclamation-triangle', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
-            const string templateErro = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-frown-o', callback: function() {4} window.console.log('Callback'); {5} {6})";
+            const string templateErro = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-frown-o', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
-            const string templateExc = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-bug', callback: function() {4} window.console.log('Callback'); {5} {6})";
+            const string templateExc = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-bug', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
             string value = string.Empty;
 
@@ -187,7 +187,7 @@ namespace SIVApp.Core
             // This template has no message placeholder, so it has one fewer argument, and the
             // braces move to {3} through {5]. When the modal closes, its callback clicks
             // startHiddenButton.
-            const string template = @"parent.modal.show( {0} target: '#modal-loading', title: '{1}', description: '{2}', callback: function() {3} window.console.log('ModalLoading Callback()'); document.getElementById('startHiddenButton').click(); {4} {5})";
+            const string template = @"parent.modal.show( {0} target: '#modal-loading', title: '{1}', description: '{2}', callback: function() {3} window.console.log('ModalLoading Callback()'); document.getElementById('startHiddenButton').click(); {4} {5});";
 
             string value = string.Format(template, "{", titulo, subtitulo, "{", "}", "}");
 

@@ -1,6 +1,6 @@
 using System;
 using SIVApp.Controller;
-using TalberiaCoreWebController;
+using OtimizaCoreWebController;
 
 namespace SIVApp.Core
 {
