@@ -20,6 +20,7 @@ events {}
 http {
     include /etc/nginx/mime.types;
     access_log off;
+    charset utf-8;
     client_body_temp_path $RUN; fastcgi_temp_path $RUN; proxy_temp_path $RUN; uwsgi_temp_path $RUN; scgi_temp_path $RUN;
     client_max_body_size 20m;
     server {

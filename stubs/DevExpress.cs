@@ -23,7 +23,7 @@ namespace DevExpress.Web.ASPxGridView
         public string KeyFieldName { get; set; }
 
         /// <summary>
-        /// Campos exibidos, separados por vírgula.
+        /// Campos exibidos, separados por vírgula; "Campo=Título" dá o título da coluna.
         /// </summary>
         public string Columns { get; set; }
 
@@ -74,18 +74,18 @@ namespace DevExpress.Web.ASPxGridView
 
         protected override void RenderContents(HtmlTextWriter writer)
         {
-            string[] campos = (Columns ?? string.Empty).Split(',').Select(c => c.Trim()).ToArray();
+            string[][] colunas = (Columns ?? string.Empty).Split(',').Select(c => c.Trim().Split('=')).ToArray();
             string foco = ClientID + "_foco";
             writer.Write("<input type=\"hidden\" id=\"{0}\" name=\"{1}\" value=\"{2}\" />", foco, UniqueID, FocusedRowIndex);
             writer.Write("<table class=\"grid\"><tr>");
-            foreach (string campo in campos) writer.Write("<th>{0}</th>", HttpUtility.HtmlEncode(campo));
+            foreach (string[] coluna in colunas) writer.Write("<th>{0}</th>", HttpUtility.HtmlEncode(coluna[coluna.Length - 1]));
             writer.Write("</tr>");
             for (int i = 0; i < _linhas.Count; i++)
             {
                 writer.Write("<tr{0} onclick=\"var t=this.parentNode.rows;for(var k=0;k<t.length;k++)t[k].className='';this.className='focado';document.getElementById('{1}').value={2};\">",
                     i == FocusedRowIndex ? " class=\"focado\"" : string.Empty, foco, i);
-                foreach (string campo in campos)
-                    writer.Write("<td>{0}</td>", HttpUtility.HtmlEncode(Convert.ToString(DataBinder.Eval(_linhas[i], campo))));
+                foreach (string[] coluna in colunas)
+                    writer.Write("<td>{0}</td>", HttpUtility.HtmlEncode(Convert.ToString(DataBinder.Eval(_linhas[i], coluna[0]))));
                 writer.Write("</tr>");
             }
             writer.Write("</table>");
