@@ -10,7 +10,7 @@ using SIVApp.Mensagens;
 using SIV.Library.Fotos.Laudo;
 
 using SIVApp.Controller;
-using TalberiaCoreWebController;
+using OtimizaCoreWebController;
 using SIV.Library.Servicos;
 
 namespace SIVApp
@@ -149,12 +149,12 @@ namespace SIVApp
 
             // This check has to stay ahead of the SISLIT check to keep that precedence.
             if (servico.PortariaId==8 || servico.PortariaId == 9)
-                Response.Redirect("AdicionarFotoManualSivWinAcessibilidadeForm.aspx");
+                Response.Redirect("AdicionarFotoManualSivwinAcessibilidadeForm.aspx");
 
             if (servico.TipoServico == TipoServicoEnum.SISLIT)
                 Response.Redirect("AdicionarFotoManualSIVWINSISLIT.aspx");
 
-            Response.Redirect("AdicionarFotoManualSivWinForm.aspx");
+            Response.Redirect("AdicionarFotoManualSivwinForm.aspx");
         }
 
         protected void gridCslaDataSource_SelectObject(object sender, Csla.Web.SelectObjectArgs e)
@@ -277,7 +277,7 @@ namespace SIVApp
             // The handler receives the page through sender, and all messages and scripts are
             // registered on that page.
             var page = (Page)sender;
-            if (e.DialogResult == MainController.DialogResultEnun.YES)
+            if (e.DialogResult == MainController.DialogResultEnun.Sim)
             {
                 var mensagem = this._controller.DeleteBusinessObject();
 
@@ -375,11 +375,11 @@ namespace SIVApp
             _mainController.MensagemConfirmacaoAfterClose -= _mainController_MensagemConfirmacaoFotoRITrasieraAfterClose;
 
             Page page = (Page)sender;
-            if (e.DialogResult == MainController.DialogResultEnun.YES)
+            if (e.DialogResult == MainController.DialogResultEnun.Sim)
             {
                 FotoManualSivwinFormController formController = WebControllerBase<FotoManualSivwinFormController>.Get();
 
-                // This inverts the value held by the form controller, so a YES answer always
+                // This inverts the value held by the form controller, so a Sim answer always
                 // toggles the flag relative to what the dialog showed.
                 formController.FotoManual.FotoCITraseira = !formController.FotoManual.FotoCITraseira;
                 var mensagem = formController.SaveBusinessObject();
@@ -403,7 +403,7 @@ namespace SIVApp
             _mainController.MensagemConfirmacaoAfterClose -= _mainController_MensagemConfirmacaoFotoRIDianteiraAfterClose;
 
             Page page = (Page)sender;
-            if (e.DialogResult == MainController.DialogResultEnun.YES)
+            if (e.DialogResult == MainController.DialogResultEnun.Sim)
             {
                 FotoManualSivwinFormController formController = WebControllerBase<FotoManualSivwinFormController>.Get();
 
@@ -464,7 +464,7 @@ namespace SIVApp
             _mainController.MensagemConfirmacaoAfterClose -= _mainController_MensagemConfirmacaoFotoChassiAfterClose;
 
             Page page = (Page)sender;
-            if (e.DialogResult == MainController.DialogResultEnun.YES)
+            if (e.DialogResult == MainController.DialogResultEnun.Sim)
             {
                 FotoManualSivwinFormController formController = WebControllerBase<FotoManualSivwinFormController>.Get();
 

@@ -137,9 +137,9 @@ namespace DevExpress.Web.ASPxUploadControl
             HttpPostedFile arquivo = Page.Request.Files[UniqueID];
             if (arquivo == null || arquivo.ContentLength == 0) return;
 
-            var bytes = new MemoryStream();
-            arquivo.InputStream.CopyTo(bytes);
-            UploadedFiles = new[] { new UploadedFile { FileName = arquivo.FileName, FileBytes = bytes.ToArray() } };
+            arquivo.InputStream.Position = 0;
+            byte[] bytes = new BinaryReader(arquivo.InputStream).ReadBytes(arquivo.ContentLength);
+            UploadedFiles = new[] { new UploadedFile { FileName = arquivo.FileName, FileBytes = bytes } };
             if (FileUploadComplete != null) FileUploadComplete(this, new FileUploadCompleteEventArgs());
         }
 

@@ -1,11 +1,11 @@
 -- Banco do SIVApp (SQLite): substitui os bancos dos sistemas SIVWIN e SIVPP. Só tabelas, sem dados.
 
--- SIVWIN: serviços e suas inspeções.
+-- SIVWIN: serviços e suas inspeções. TipoServico 1 = SISLIT.
 CREATE TABLE Servico (
     Numero INT PRIMARY KEY,
     Placa TEXT,
     TipoServico INT NOT NULL DEFAULT 0,
-    PortariaId INT
+    PortariaId INT NOT NULL DEFAULT 0
 );
 CREATE TABLE Inspecao (
     Id INTEGER PRIMARY KEY,
@@ -18,10 +18,26 @@ CREATE TABLE OrdemServico (
     Placa TEXT,
     TipoServico TEXT NOT NULL,
     EmpresaId GUID NOT NULL,
-    Situacao INT NOT NULL DEFAULT 0,
+    Situacao INT NOT NULL DEFAULT 0, -- 1 = concluída
     InspecaoEmitidaWS BOOLEAN NOT NULL DEFAULT 0
 );
 CREATE TABLE InspecaoSivpp (
     Id GUID PRIMARY KEY,
     OrdemServicoNumero INT NOT NULL REFERENCES OrdemServico (Numero)
+);
+
+-- SIVWIN: fotos manuais das inspeções; Nome é único (cada imagem é uma tabela no SIVWIN).
+CREATE TABLE FotoManual (
+    Id INTEGER PRIMARY KEY,
+    InspecaoId INT NOT NULL REFERENCES Inspecao (Id),
+    Nome TEXT NOT NULL UNIQUE,
+    Descricao TEXT,
+    FotoTipoId INT,
+    FotoCITraseira BOOLEAN NOT NULL DEFAULT 0,
+    FotoCIDianteira BOOLEAN NOT NULL DEFAULT 0,
+    FotoChassi BOOLEAN NOT NULL DEFAULT 0,
+    ImagemNome TEXT,
+    Extensao TEXT,
+    Imagem BLOB,
+    DataInclusao DATETIME NOT NULL
 );

@@ -1,4 +1,8 @@
+using System.Collections.Generic;
+using System.Linq;
+using OtimizaCoreSF;
 using OtimizaCoreWebController;
+using SIV.Library.Fotos.Laudo;
 
 namespace SIVApp.Controller
 {
@@ -12,6 +16,40 @@ namespace SIVApp.Controller
         public int InspecaoId { get; set; }
 
         public int ServicoNumero { get; set; }
+
+        public int GridViewSelectedKey { get; set; }
+
+        /// <summary>
+        /// Descrições das fotos já cadastradas na inspeção.
+        /// </summary>
+        public List<string> LocalizacaoComFotoCadastrada { get; private set; }
+
+        #endregion
+
+        public FotoManualSivwinGridController()
+        {
+            LocalizacaoComFotoCadastrada = new List<string>();
+        }
+
+        #region ".:Metodos:."
+
+        public Mensagem ObterFotosManualList(out FotosManualList fotosManualList)
+        {
+            return FotosManualList.TryGetFotosManualList(InspecaoId, out fotosManualList);
+        }
+
+        public Mensagem DeleteBusinessObject()
+        {
+            return FotoManual.TryDeleteFotoManual(GridViewSelectedKey);
+        }
+
+        public Mensagem ObterFotosCadastradaSivWin()
+        {
+            FotosManualList fotos;
+            Mensagem mensagem = ObterFotosManualList(out fotos);
+            LocalizacaoComFotoCadastrada = fotos.Select(f => f.Descricao).ToList();
+            return mensagem;
+        }
 
         #endregion
     }
