@@ -9,14 +9,12 @@ using System.Web;
 using Otimiza;
 using SIVApp;
 using SIVApp.Core;
-using SIVApp.DataSourceWrappers;
 using SIVApp.Mensagens;
 using SIVApp.Controller;
 using OtimizaCoreWebController;
 using SIV.Library.Tabelas;
 using SIV.Library.Fotos.Laudo;
 using SIVPP.Library.OrdensServico;
-using SIVPP.Library.OrdensServico.Visao.Departamentos;
 
 namespace SIVApp
 {

@@ -7,6 +7,8 @@
 </head>
 <body>
     <form id="formView" runat="server" class="pagina">
+        <%-- No Mono, ScriptManager.RegisterStartupScript só escreve o script com um ScriptManager na página. --%>
+        <asp:ScriptManager ID="scriptManager" runat="server" />
         <p>
             <button id="adicionarRiButton" runat="server" type="button" onserverclick="adicionarRIButton_Click">RI - TRASEIRA LATERAL ESQUERDA</button>
             <span id="incluidoRI" runat="server" visible="false" class="marcador">incluída</span>

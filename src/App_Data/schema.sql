@@ -5,7 +5,8 @@ CREATE TABLE Servico (
     Numero INT PRIMARY KEY,
     Placa TEXT,
     TipoServico INT NOT NULL DEFAULT 0,
-    PortariaId INT NOT NULL DEFAULT 0
+    PortariaId INT NOT NULL DEFAULT 0,
+    ProjetoId INT NOT NULL DEFAULT 0 -- projeto SISLIT do serviço
 );
 CREATE TABLE Inspecao (
     Id INTEGER PRIMARY KEY,
@@ -40,4 +41,18 @@ CREATE TABLE FotoManual (
     Extensao TEXT,
     Imagem BLOB,
     DataInclusao DATETIME NOT NULL
+);
+
+-- SIVWIN: imagens dos projetos SISLIT e tipos de foto de acessibilidade (FotoManual.FotoTipoId).
+CREATE TABLE ProjetoImagem (
+    Id INTEGER PRIMARY KEY,
+    ProjetoId INT NOT NULL,
+    Titulo TEXT NOT NULL,
+    Obrigatorio BOOLEAN NOT NULL DEFAULT 0
+);
+CREATE TABLE AcessibilidadeFotoTipo (
+    Id INTEGER PRIMARY KEY,
+    FotoNumero INT NOT NULL,
+    Descricao TEXT NOT NULL,
+    Obrigatorio BOOLEAN NOT NULL DEFAULT 0
 );

@@ -47,4 +47,12 @@ namespace SIVApp.Controller
     public class FotoManualSivwinFormController : FotoManualSivwinFormControllerBase<FotoManualSivwinFormController>
     {
     }
+
+    /// <summary>
+    /// Controller do cadastro de uma foto de acessibilidade ou SISLIT do SIVWIN.
+    /// </summary>
+    public class FotoManualSivwinFormAcessibilidadeController : FotoManualSivwinFormControllerBase<FotoManualSivwinFormAcessibilidadeController>
+    {
+        public string FotoTipoDescricao { get; set; }
+    }
 }

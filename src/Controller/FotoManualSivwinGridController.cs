@@ -3,6 +3,9 @@ using System.Linq;
 using OtimizaCoreSF;
 using OtimizaCoreWebController;
 using SIV.Library.Fotos.Laudo;
+using SIV.Library.Servicos;
+using SIV.Library.SisLit.ProjetosImagens;
+using SIV.Library.Tabelas;
 
 namespace SIVApp.Controller
 {
@@ -24,11 +27,23 @@ namespace SIVApp.Controller
         /// </summary>
         public List<string> LocalizacaoComFotoCadastrada { get; private set; }
 
+        /// <summary>
+        /// Imagens do projeto SISLIT que já têm foto na inspeção.
+        /// </summary>
+        public List<int> LocalizacaoComFotoCadastradaSisLit { get; private set; }
+
+        /// <summary>
+        /// Tipos de foto de acessibilidade que já têm foto na inspeção.
+        /// </summary>
+        public List<int> LocalizacaoComFotoCadastradaAcessibilidade { get; private set; }
+
         #endregion
 
         public FotoManualSivwinGridController()
         {
             LocalizacaoComFotoCadastrada = new List<string>();
+            LocalizacaoComFotoCadastradaSisLit = new List<int>();
+            LocalizacaoComFotoCadastradaAcessibilidade = new List<int>();
         }
 
         #region ".:Metodos:."
@@ -49,6 +64,36 @@ namespace SIVApp.Controller
             Mensagem mensagem = ObterFotosManualList(out fotos);
             LocalizacaoComFotoCadastrada = fotos.Select(f => f.Descricao).ToList();
             return mensagem;
+        }
+
+        /// <summary>
+        /// Imagens do projeto SISLIT do serviço; guarda as que já têm foto.
+        /// </summary>
+        public Mensagem ObterPorProjeto(out ProjetoImagemViewListInfo projetoImagemViewListInfo)
+        {
+            projetoImagemViewListInfo = null;
+            Servico servico;
+            Mensagem mensagem = Servico.TryGetServicoByNumero(ServicoNumero, out servico);
+            if (mensagem.Sucesso) mensagem = ProjetoImagemViewListInfo.TryGetProjetoImagemViewListInfo(servico.ProjetoId, out projetoImagemViewListInfo);
+            if (mensagem.Sucesso) LocalizacaoComFotoCadastradaSisLit = FotoTiposCadastrados(ref mensagem);
+            return mensagem;
+        }
+
+        /// <summary>
+        /// Tipos de foto de acessibilidade; guarda os que já têm foto.
+        /// </summary>
+        public Mensagem ObterFotosAcessibilidadeManualList(out TabelaAcessibilidadeFotosTipos.TabelaFotosTiposListInfo tabelaFotosTiposListInfo)
+        {
+            Mensagem mensagem = TabelaAcessibilidadeFotosTipos.TabelaFotosTiposListInfo.TryGetTabelaFotosTiposListInfo(out tabelaFotosTiposListInfo);
+            if (mensagem.Sucesso) LocalizacaoComFotoCadastradaAcessibilidade = FotoTiposCadastrados(ref mensagem);
+            return mensagem;
+        }
+
+        private List<int> FotoTiposCadastrados(ref Mensagem mensagem)
+        {
+            FotosManualList fotos;
+            mensagem = ObterFotosManualList(out fotos);
+            return fotos.Where(f => f.FotoTipoId.HasValue).Select(f => f.FotoTipoId.Value).ToList();
         }
 
         #endregion

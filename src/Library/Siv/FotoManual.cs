@@ -134,4 +134,30 @@ namespace SIV.Library.Fotos.Laudo
             return BancoDados.Tentar(() => lista.AddRange(FotoManual.Consultar("InspecaoId = @p0", inspecaoId)));
         }
     }
+
+    /// <summary>
+    /// Fotos manuais de uma inspeção de um tipo de foto.
+    /// </summary>
+    public class FotoManualViewListInfo : List<FotoManual>
+    {
+        public static Mensagem TryGetFotoAcessibilidade(int inspecaoId, int fotoTipoId, out FotoManualViewListInfo fotoManualViewListInfo)
+        {
+            return TryGet(out fotoManualViewListInfo, "InspecaoId = @p0 AND FotoTipoId = @p1", inspecaoId, fotoTipoId);
+        }
+
+        /// <summary>
+        /// Fotos da inspeção com a descrição dada (tipos de foto "outros").
+        /// </summary>
+        public static Mensagem TryGetFotoAcessibilidadeOutros(int inspecaoId, string descricao, out FotoManualViewListInfo fotoManualViewListInfo)
+        {
+            return TryGet(out fotoManualViewListInfo, "InspecaoId = @p0 AND Descricao = @p1", inspecaoId, descricao);
+        }
+
+        private static Mensagem TryGet(out FotoManualViewListInfo fotoManualViewListInfo, string filtro, params object[] valores)
+        {
+            var lista = new FotoManualViewListInfo();
+            fotoManualViewListInfo = lista;
+            return BancoDados.Tentar(() => lista.AddRange(FotoManual.Consultar(filtro, valores)));
+        }
+    }
 }

@@ -30,6 +30,11 @@ namespace SIV.Library.Servicos
 
         public int PortariaId { get; private set; }
 
+        /// <summary>
+        /// Projeto SISLIT do serviço.
+        /// </summary>
+        public int ProjetoId { get; private set; }
+
         public static Mensagem TryGetServicoByNumero(int numero, out Servico servico)
         {
             DataTable tabela = null;
@@ -43,7 +48,8 @@ namespace SIV.Library.Servicos
             {
                 Numero = numero,
                 TipoServicoInt = Convert.ToInt32(linha["TipoServico"]),
-                PortariaId = Convert.ToInt32(linha["PortariaId"])
+                PortariaId = Convert.ToInt32(linha["PortariaId"]),
+                ProjetoId = Convert.ToInt32(linha["ProjetoId"])
             };
             return mensagem;
         }
