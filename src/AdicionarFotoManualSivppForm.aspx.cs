@@ -12,7 +12,6 @@ using OtimizaCoreSF;
 using OtimizaCoreWebController;
 using SIVPP.Library.Fotos;
 using SIVMP = SIVPP_Mensagens;
-using SIVPP.Library;
 
 namespace SIVApp
 {

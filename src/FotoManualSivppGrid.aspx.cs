@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using DevExpress.Web.ASPxGridView.Rendering;
 using OtimizaCoreSF;
 using SIVApp.Controller;
 using SIVApp.Core;

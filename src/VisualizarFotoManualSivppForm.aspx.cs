@@ -7,7 +7,6 @@ using System.Web.Security;
 using System.Web;
 using DevExpress.Web.ASPxUploadControl;
 using SIVApp.Core;
-using SIVApp.DataSourceWrappers;
 using SIVApp.Mensagens;
 using SIVApp.Controller;
 using SIV.Library.Tabelas;

@@ -56,3 +56,34 @@ CREATE TABLE AcessibilidadeFotoTipo (
     Descricao TEXT NOT NULL,
     Obrigatorio BOOLEAN NOT NULL DEFAULT 0
 );
+
+-- SIVPP: fotos das inspeções.
+CREATE TABLE Foto (
+    Id GUID PRIMARY KEY,
+    InspecaoId GUID NOT NULL REFERENCES InspecaoSivpp (Id),
+    ImagemNome TEXT NOT NULL,
+    LocalizacaoCodigo TEXT NOT NULL,
+    NumeroFoto INT NOT NULL,
+    EmpresaId GUID NOT NULL,
+    Extensao TEXT,
+    Imagem BLOB,
+    Enviada BOOLEAN NOT NULL DEFAULT 0,
+    DataInclusao DATETIME NOT NULL
+);
+-- SIVPP: localizações das fotos por tipo de serviço. Limite: fotos por inspeção (0 = sem limite).
+CREATE TABLE FotoLocalizacao (
+    TipoServico TEXT NOT NULL,
+    Codigo TEXT NOT NULL,
+    Descricao TEXT NOT NULL,
+    Obrigatoria BOOLEAN NOT NULL DEFAULT 0,
+    Limite INT NOT NULL DEFAULT 0,
+    Generica BOOLEAN NOT NULL DEFAULT 0,
+    PRIMARY KEY (TipoServico, Codigo)
+);
+-- SIVPP: configuração das fotos por tipo de serviço e empresa.
+CREATE TABLE FotoConfiguracao (
+    TipoServico TEXT NOT NULL,
+    EmpresaId GUID NOT NULL,
+    TamanhoMaximoKb INT NOT NULL,
+    PRIMARY KEY (TipoServico, EmpresaId)
+);

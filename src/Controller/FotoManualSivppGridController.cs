@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using OtimizaCoreSF;
 using OtimizaCoreWebController;
 using SIVApp.Core;
 using SIVApp.Mensagens;
+using SIVPP.Library.Fotos;
 using SIVPP.Library.OrdensServico;
 
 namespace SIVApp.Controller
@@ -27,7 +30,19 @@ namespace SIVApp.Controller
 
         public bool InspecaoEmitidaWS { get; private set; }
 
+        public Guid GridViewSelectedKey { get; set; }
+
+        /// <summary>
+        /// Códigos das localizações que já têm foto; para o tipo de serviço "OUTROS", os nomes.
+        /// </summary>
+        public List<string> LocalizacaoComFotoCadastrada { get; private set; }
+
         #endregion
+
+        public FotoManualSivppGridController()
+        {
+            LocalizacaoComFotoCadastrada = new List<string>();
+        }
 
         #region ".:Metodos:."
 
@@ -56,6 +71,50 @@ namespace SIVApp.Controller
 
             Initialized = Mensagem.Sucesso;
             return Mensagem;
+        }
+
+        public Mensagem ObterFotoViewListInfo(out FotoViewListInfo fotoViewListInfo)
+        {
+            return FotoViewListInfo.TryGetFotoViewListInfo(InspecaoId, out fotoViewListInfo);
+        }
+
+        public Mensagem DeleteBusinessObject()
+        {
+            return Foto.TryDeleteFoto(GridViewSelectedKey);
+        }
+
+        /// <summary>
+        /// Localizações do tipo de serviço; guarda as que já têm foto. As fotos de "OUTROS" se
+        /// chamam "EXTRA - '&lt;nome&gt;'", e o nome fica entre as aspas.
+        /// </summary>
+        public Mensagem ObterFotosLocalizacao(out FotosLocalizacoesViewListInfo fotosLocalizacoesViewListInfo)
+        {
+            FotoViewListInfo fotos;
+            Mensagem mensagem = FotosLocalizacoesViewListInfo.TryGetFotosLocalizacoesViewListInfo(TipoServico, out fotosLocalizacoesViewListInfo);
+            if (mensagem.Sucesso) mensagem = ObterFotoViewListInfo(out fotos);
+            else return mensagem;
+
+            LocalizacaoComFotoCadastrada = TipoServico == "OUTROS"
+                ? fotos.Select(f => f.ImagemNome.Split('\'')).Where(p => p.Length > 2).Select(p => p[1]).ToList()
+                : fotos.Select(f => f.LocalizacaoCodigo.ToUpper()).ToList();
+            return mensagem;
+        }
+
+        /// <summary>
+        /// Falso quando a localização já tem todas as fotos que seu limite permite; informa se ela é
+        /// genérica.
+        /// </summary>
+        public bool VerificaLimiteFotoLocalizacao(string localizacaoCodigo, ref bool fotoGenerica)
+        {
+            FotosLocalizacoesViewListInfo localizacoes;
+            FotoViewListInfo fotos;
+            FotosLocalizacoesViewListInfo.TryGetFotosLocalizacoesViewListInfo(TipoServico, out localizacoes);
+            FotosLocalizacoesViewListInfo.FotoLocalizacaoInfo localizacao = localizacoes.FirstOrDefault(l => l.Codigo == localizacaoCodigo);
+            if (localizacao == null) return true;
+
+            fotoGenerica = localizacao.Generica;
+            ObterFotoViewListInfo(out fotos);
+            return localizacao.Limite == 0 || fotos.Count(f => f.LocalizacaoCodigo == localizacaoCodigo) < localizacao.Limite;
         }
 
         #endregion

@@ -36,6 +36,7 @@ namespace SIVApp.Mensagens
         public const string FotoJaIncluidaNoSistema = "Esta foto já foi incluída no sistema.";
         public const string FotoJaIncluidaParaLocalizacao = "Já existe uma foto incluída para esta localização.";
         public const string FotoNaoInformada = "A foto não foi informada.";
+        public const string Foto_TamanhoMaximoExcedido = "A foto excede o tamanho máximo de {0} KB.";
         public const string Geral_RegistroExcluido = "Registro excluído com sucesso.";
         public const string Geral_RegistroNaoEncontrado = "Registro não encontrado.";
         public const string Geral_RegistroNaoSelecionado = "Nenhum registro selecionado.";
