@@ -42,6 +42,8 @@ namespace SIVApp.Controller
         public FotoManualSivppGridController()
         {
             LocalizacaoComFotoCadastrada = new List<string>();
+            // Não inicializado até ValidarParametros conferir a inspeção escolhida na consulta.
+            Mensagem = new Mensagem(MensagemTipoEnum.ERRO_VALIDACAO, MensagemAlerta.OrdemServico_ParametrosNaoInformados);
         }
 
         #region ".:Metodos:."

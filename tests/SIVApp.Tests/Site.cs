@@ -66,6 +66,16 @@ public sealed class Site : IDisposable
 
     public Browser Browser() => new Browser(Endereco);
 
+    /// <summary>A new session that opens the shell and searches, as a user does in IFRAME1.</summary>
+    public Browser Search(string osOuPlaca)
+    {
+        var browser = Browser();
+        browser.Open("Default.aspx");
+        browser.Open("ConsultarForm.aspx");
+        browser.Click("pesquisarButton", new() { ["ordemServicoPlacaText"] = osOuPlaca });
+        return browser;
+    }
+
     public void Dispose()
     {
         Process.Start("kill", $"-INT {_processo.Id}").WaitForExit();
@@ -103,7 +113,7 @@ public sealed class Browser
     public string Open(string pagina) => Ler(new HttpRequestMessage(HttpMethod.Get, pagina));
 
     /// <summary>The fields that the current page would post: hidden and text inputs, checked boxes.</summary>
-    private List<KeyValuePair<string, string>> Campos(IDictionary<string, string> valores)
+    private List<KeyValuePair<string, string>> Campos(Dictionary<string, string> valores)
     {
         var campos = new List<KeyValuePair<string, string>>();
         foreach (Match input in Regex.Matches(Html, "<input[^>]*>"))
@@ -122,7 +132,7 @@ public sealed class Browser
     }
 
     /// <summary>Posts the current page back as __doPostBack(control) does, with the given field values.</summary>
-    public string Click(string controle, IDictionary<string, string> valores = null)
+    public string Click(string controle, Dictionary<string, string> valores = null)
     {
         var campos = Campos(valores);
         campos.RemoveAll(c => c.Key == "__EVENTTARGET");
@@ -130,16 +140,27 @@ public sealed class Browser
         return Ler(new HttpRequestMessage(HttpMethod.Post, Url) { Content = new FormUrlEncodedContent(campos) });
     }
 
-    /// <summary>Posts a Repeater's button, whose postback is a submit with its name.</summary>
-    public string Submit(string nome, string valor) => Click("", new Dictionary<string, string> { [nome] = valor });
+    /// <summary>Clicks a Repeater's submit button, found by its text.</summary>
+    public string Submit(string texto) =>
+        Click("", new() { [Regex.Match(Html, $"<input type=\"submit\" name=\"([^\"]*)\" value=\"{Regex.Escape(texto)}\"").Groups[1].Value] = texto });
 
-    /// <summary>Chooses a file in an upload control: the form is posted through the given button.</summary>
-    public string Upload(string controle, string campoArquivo, byte[] bytes, string arquivo)
+    /// <summary>Answers the shell's confirmation (or loading) modal with one of its buttons.</summary>
+    public string Answer(string botao)
+    {
+        Open("Default.aspx");
+        return Click(botao);
+    }
+
+    /// <summary>Focuses the grid row holding the text, then clicks the button.</summary>
+    public string ClickRow(string texto, string botao) => Click(botao, new() { ["gridView"] = Row(texto).ToString() });
+
+    /// <summary>Chooses a file in the form's upload control: the form is posted through salvarHiddenButton.</summary>
+    public string Upload(byte[] bytes, string arquivo = "foto.png")
     {
         var conteudo = new MultipartFormDataContent();
-        foreach (var campo in Campos(new Dictionary<string, string> { ["__EVENTTARGET"] = controle }))
+        foreach (var campo in Campos(new() { ["__EVENTTARGET"] = "salvarHiddenButton" }))
             conteudo.Add(new StringContent(campo.Value), campo.Key);
-        conteudo.Add(new ByteArrayContent(bytes), campoArquivo, arquivo);
+        conteudo.Add(new ByteArrayContent(bytes), "formView$fotoManualASPxUploadControl", arquivo);
         return Ler(new HttpRequestMessage(HttpMethod.Post, Url) { Content = conteudo });
     }
 

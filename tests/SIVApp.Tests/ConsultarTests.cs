@@ -1,0 +1,69 @@
+using Xunit;
+
+namespace SIVApp.Tests;
+
+[Collection("site")]
+public class ConsultarTests(Site site)
+{
+    [Fact]
+    public void SearchByNumberWithOneResultOpensThatInspectionsGrid()
+    {
+        site.Sql(@"INSERT INTO Servico (Numero, Placa) VALUES (3101, 'CON3101'); INSERT INTO Inspecao VALUES (3101, 3101);
+            INSERT INTO FotoManual (InspecaoId, Nome, Descricao, DataInclusao) VALUES (3101, 'N3101', 'FOTO DA 3101', '2026-01-02 03:04:05');
+            INSERT INTO OrdemServico VALUES (3102, 'CON3102', 'T3102', '00000000-0000-0000-0000-000000003102', 0, 0);
+            INSERT INTO InspecaoSivpp VALUES ('00000000-0000-0000-0000-00000000f102', 3102);
+            INSERT INTO Foto VALUES ('00000000-0000-0000-0000-00000000a102', '00000000-0000-0000-0000-00000000f102', 'FOTO DA 3102', 'DIA', 1, '00000000-0000-0000-0000-000000003102', 'png', x'01', 0, '2026-01-02 03:04:05');");
+
+        var browser = site.Search("3101");
+        Assert.Equal("FotoManualSivwinGrid.aspx", browser.Url);
+        Assert.Contains("SIVApp OS: 3101", browser.Html);
+        Assert.Contains("FOTO DA 3101", browser.Html);
+
+        browser = site.Search("3102");
+        Assert.Equal("FotoManualSivppGrid.aspx", browser.Url);
+        Assert.Contains("SIVApp OS: 3102", browser.Html);
+        Assert.Contains("FOTO DA 3102", browser.Html);
+    }
+
+    [Fact]
+    public void SearchByPlateListsBothSystemsAndVisualizarOpensTheFocusedRow()
+    {
+        site.Sql(@"INSERT INTO Servico (Numero, Placa) VALUES (3201, 'PLA3200'); INSERT INTO Inspecao VALUES (3201, 3201);
+            INSERT INTO OrdemServico VALUES (3202, 'pla3200', 'T3202', '00000000-0000-0000-0000-000000003202', 0, 0);
+            INSERT INTO InspecaoSivpp VALUES ('00000000-0000-0000-0000-00000000f202', 3202);");
+
+        var browser = site.Search("Pla3200");
+        Assert.Equal("ConsultarForm.aspx", browser.Url);
+        Assert.Contains("SIVWIN", browser.Html);
+        Assert.Contains("T3202", browser.Html);
+
+        browser.ClickRow("T3202", "visualizarButton");
+        Assert.Equal("FotoManualSivppGrid.aspx", browser.Url);
+        Assert.Contains("SIVApp OS: 3202", browser.Html);
+    }
+
+    [Fact]
+    public void SearchErrorsKeepTheUserOnTheSearchPage()
+    {
+        site.Sql(@"INSERT INTO Servico (Numero, Placa) VALUES (3301, 'ERR3300'); INSERT INTO Inspecao VALUES (3301, 3301);
+            INSERT INTO OrdemServico VALUES (3302, 'ERR3300', '', '00000000-0000-0000-0000-000000003302', 0, 0);
+            INSERT INTO InspecaoSivpp VALUES ('00000000-0000-0000-0000-00000000f302', 3302);
+            INSERT INTO OrdemServico VALUES (3303, 'NOVA3303', '', '00000000-0000-0000-0000-000000003303', 0, 0);");
+
+        var browser = site.Search("");
+        Assert.Contains("Informe o número da OS ou a placa.", browser.Html);
+
+        browser = site.Search("ERR3300");
+        browser.Click("visualizarButton");
+        Assert.Contains("Nenhum registro selecionado.", browser.Html);
+
+        // A SIVPP order with no service type fails ValidarParametros.
+        browser.ClickRow("3302", "visualizarButton");
+        Assert.Equal("ConsultarForm.aspx", browser.Url);
+        Assert.Contains("tipo de serviço não informado", browser.Html);
+
+        // An order with no inspection is no result, which resets the shell's title.
+        browser = site.Search("NOVA3303");
+        Assert.Contains("parent.tituloDefault.innerHTML = 'SIVApp';", browser.Html);
+    }
+}
