@@ -52,6 +52,8 @@ public class ConsultarTests(Site site)
 
         var browser = site.Search("");
         Assert.Contains("Informe o número da OS ou a placa.", browser.Html);
+        // Mono writes the startup scripts on one line: each modal script ends with ';'.
+        Assert.Contains("window.console.log('Callback'); } });", browser.Html);
 
         browser = site.Search("ERR3300");
         browser.Click("visualizarButton");
