@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
+using System.Linq;
 using Mono.Data.Sqlite;
 using OtimizaCoreSF;
+using SIVApp.Mensagens;
 
 namespace SIVApp.Core
 {
@@ -69,6 +72,20 @@ namespace SIVApp.Core
             {
                 return new Mensagem(MensagemTipoEnum.ERRO_FATAL, ex.Message);
             }
+        }
+
+
+        /// <summary>
+        /// Executa a consulta e devolve o primeiro item; nenhum item é registro não encontrado.
+        /// </summary>
+        public static Mensagem TentarObter<T>(Func<List<T>> consulta, out T item) where T : class
+        {
+            List<T> itens = null;
+            Mensagem mensagem = Tentar(() => itens = consulta());
+            item = mensagem.Sucesso ? itens.FirstOrDefault() : null;
+            if (mensagem.Sucesso && item == null)
+                return new Mensagem(MensagemTipoEnum.ERRO_VALIDACAO, MensagemAlerta.Geral_RegistroNaoEncontrado);
+            return mensagem;
         }
 
         #endregion

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using Csla;
 using Otimiza;
 using OtimizaCoreSF;
 using SIVApp.Core;
-using SIVApp.Mensagens;
 
 namespace SIV.Library.Fotos.Laudo
 {
@@ -79,12 +77,7 @@ namespace SIV.Library.Fotos.Laudo
 
         public static Mensagem TryGetFotoManual(int id, out FotoManual fotoManual)
         {
-            List<FotoManual> fotos = null;
-            Mensagem mensagem = BancoDados.Tentar(() => fotos = Consultar("Id = @p0", id));
-            fotoManual = mensagem.Sucesso ? fotos.FirstOrDefault() : null;
-            if (mensagem.Sucesso && fotoManual == null)
-                return new Mensagem(MensagemTipoEnum.ERRO_VALIDACAO, MensagemAlerta.Geral_RegistroNaoEncontrado);
-            return mensagem;
+            return BancoDados.TentarObter(() => Consultar("Id = @p0", id), out fotoManual);
         }
 
         public static Mensagem TryDeleteFotoManual(int id)

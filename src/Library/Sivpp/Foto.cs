@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using Csla;
 using Otimiza;
 using OtimizaCoreSF;
 using SIVApp.Core;
-using SIVApp.Mensagens;
 
 namespace SIVPP.Library.Fotos
 {
@@ -96,12 +94,7 @@ namespace SIVPP.Library.Fotos
 
         public static Mensagem TryGetFoto(Guid id, out Foto foto)
         {
-            List<Foto> fotos = null;
-            Mensagem mensagem = BancoDados.Tentar(() => fotos = Consultar("Id = @p0", id));
-            foto = mensagem.Sucesso ? fotos.FirstOrDefault() : null;
-            if (mensagem.Sucesso && foto == null)
-                return new Mensagem(MensagemTipoEnum.ERRO_VALIDACAO, MensagemAlerta.Geral_RegistroNaoEncontrado);
-            return mensagem;
+            return BancoDados.TentarObter(() => Consultar("Id = @p0", id), out foto);
         }
 
         public static Mensagem TryDeleteFoto(Guid id)
