@@ -137,6 +137,7 @@ namespace DevExpress.Web.ASPxUploadControl
             HttpPostedFile arquivo = Page.Request.Files[UniqueID];
             if (arquivo == null || arquivo.ContentLength == 0) return;
 
+            // O Mono entrega o fluxo do arquivo já lido até o fim.
             arquivo.InputStream.Position = 0;
             byte[] bytes = new BinaryReader(arquivo.InputStream).ReadBytes(arquivo.ContentLength);
             UploadedFiles = new[] { new UploadedFile { FileName = arquivo.FileName, FileBytes = bytes } };
