@@ -66,10 +66,13 @@ namespace SIVApp.Controller
         /// </summary>
         public Mensagem ConsultarInspecoes(string osOuPlaca)
         {
-            if (string.IsNullOrWhiteSpace(osOuPlaca))
-                return new Mensagem(MensagemTipoEnum.ERRO_VALIDACAO, MensagemAlerta.Consultar_OsPlacaNaoInformada);
-
             var lista = new List<InspecaoInfo>();
+            if (string.IsNullOrWhiteSpace(osOuPlaca))
+            {
+                ListaInspecoes = lista;
+                return new Mensagem();
+            }
+
             const string filtro = " WHERE CAST(s.Numero AS TEXT) = @p0 OR UPPER(s.Placa) = UPPER(@p0) ORDER BY s.Numero";
             Mensagem mensagem = BancoDados.Tentar(() =>
             {

@@ -39,9 +39,10 @@ namespace SIVApp.Core
         {
             using (SqliteConnection conexao = Abrir())
             using (SqliteCommand comando = CriarComando(conexao, sql, valores))
+            using (var adaptador = new SqliteDataAdapter(comando))
             {
                 var tabela = new DataTable();
-                tabela.Load(comando.ExecuteReader());
+                adaptador.Fill(tabela);
                 return tabela;
             }
         }

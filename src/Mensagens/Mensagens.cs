@@ -32,7 +32,6 @@ namespace SIVApp.Mensagens
     /// </summary>
     public static class MensagemAlerta
     {
-        public const string Consultar_OsPlacaNaoInformada = "Informe o número da OS ou a placa.";
         public const string FotoJaIncluidaNoSistema = "Esta foto já foi incluída no sistema.";
         public const string FotoJaIncluidaParaLocalizacao = "Já existe uma foto incluída para esta localização.";
         public const string FotoNaoInformada = "A foto não foi informada.";
