@@ -45,8 +45,9 @@ namespace DevExpress.Web.ASPxGridView
         {
             get
             {
+                // Um índice além das linhas atuais não é linha focada.
                 int indice;
-                return int.TryParse(Page.Request.Form[UniqueID], out indice) ? indice : -1;
+                return int.TryParse(Page.Request.Form[UniqueID], out indice) && indice < Linhas.Count ? indice : -1;
             }
         }
 

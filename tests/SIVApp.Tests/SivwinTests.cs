@@ -131,7 +131,11 @@ public class SivwinTests(Site site)
     public void GridButtonsWithoutAFocusedRowGiveTheAlert()
     {
         var browser = Inspection(4701, "0, 1", "SEM FOCO");
+        // A row index past the list (its row deleted since) is no focused row either.
         foreach (string botao in new[] { "visualizarButton", "editarButton", "excluirButton", "riButton", "riDianteiraButton", "chassiButton" })
+        {
             Assert.Contains("Nenhum registro selecionado.", browser.Click(botao));
+            Assert.Contains("Nenhum registro selecionado.", browser.Click(botao, new() { ["gridView"] = "1" }));
+        }
     }
 }
