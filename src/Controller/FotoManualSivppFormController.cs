@@ -80,16 +80,19 @@ namespace SIVApp.Controller
         }
 
         /// <summary>
-        /// Salva a foto. Alterar uma foto já enviada a deixa pendente de envio.
+        /// Salva a foto. Alterar uma foto já enviada a deixa pendente de envio; sem imagem não há o que salvar.
         /// </summary>
         public Mensagem SaveBusinessObject(bool fotoEnviada)
         {
+            if (Foto.Imagem == null || Foto.Imagem.Length == 0)
+                return new Mensagem(MensagemTipoEnum.ERRO_VALIDACAO, MensagemAlerta.FotoNaoInformada);
             if (fotoEnviada) Foto.Enviada = false;
             return Foto.Salvar();
         }
 
         /// <summary>
         /// Envia a imagem da foto ao serviço de recepção de fotos da empresa e a marca como enviada.
+        /// A foto enviada passa a ser o estado ao qual DesfazerAlteracao volta.
         /// </summary>
         public Mensagem EnviarImagemPendente()
         {
@@ -97,7 +100,12 @@ namespace SIVApp.Controller
             if (!mensagem.Sucesso) return mensagem;
 
             Foto.Enviada = true;
-            return Foto.Salvar();
+            mensagem = Foto.Salvar();
+            if (!mensagem.Sucesso) return mensagem;
+
+            Foto.BeginEdit();
+            FotoAntiga = Foto.Clone();
+            return mensagem;
         }
 
         /// <summary>

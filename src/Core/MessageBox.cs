@@ -27,7 +27,7 @@ namespace SIVApp.Core
             const string template = @"parent.modal.show( {0} target: '#modal-confirmation', title: '{1}', description: '{2}', message: '{3}', icon:'icon-question-circle', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
             // Line breaks become <br> so they render inside the modal.
-            mensagem = mensagem.Replace("\r\n", "<br>");
+            mensagem = mensagem.Replace("\r\n", "<br>").Replace("\n", "<br>");
             // Single quotes are replaced with double quotes because the message is inserted inside
             // a single-quoted JavaScript string. An O'Neil in the text becomes O"Neil.
             mensagem = mensagem.Replace('\'', '"');
@@ -53,7 +53,7 @@ namespace SIVApp.Core
             // icon.
             const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-exclamation-triangle', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
-            mensagem = mensagem.Replace("\r\n", "<br>");
+            mensagem = mensagem.Replace("\r\n", "<br>").Replace("\n", "<br>");
             mensagem = mensagem.Replace('\'', '"');
 
             string value = string.Format(template, "{", titulo, subtitulo, mensagem, "{", "}", "}");
@@ -76,7 +76,7 @@ namespace SIVApp.Core
             // This uses the same format as the other modals, with the information icon.
             const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-exclamation-circle', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
-            mensagem = mensagem.Replace("\r\n", "<br>");
+            mensagem = mensagem.Replace("\r\n", "<br>").Replace("\n", "<br>");
             mensagem = mensagem.Replace('\'', '"');
 
             string value = string.Format(template, "{", titulo, subtitulo, mensagem, "{", "}", "}");
@@ -97,7 +97,7 @@ namespace SIVApp.Core
             // This uses the same format as the other modals, with the check icon.
             const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-check', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
-            mensagem = mensagem.Replace("\r\n", "<br>");
+            mensagem = mensagem.Replace("\r\n", "<br>").Replace("\n", "<br>");
             mensagem = mensagem.Replace('\'', '"');
 
             string value = string.Format(template, "{", titulo, subtitulo, mensagem, "{", "}", "}");
@@ -118,7 +118,7 @@ namespace SIVApp.Core
             // This uses the same format as the other modals, with the error icon.
             const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-frown-o', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
-            mensagem = mensagem.Replace("\r\n", "<br>");
+            mensagem = mensagem.Replace("\r\n", "<br>").Replace("\n", "<br>");
             mensagem = mensagem.Replace('\'', '"');
 
             string value = string.Format(template, "{", titulo, subtitulo, mensagem, "{", "}", "}");
@@ -147,7 +147,7 @@ namespace SIVApp.Core
 
             // The text comes from Mensagem.ToString(), not only from Descricao, and it gets the
             // same line-break and quote handling as the other methods.
-            string mensagemFormatada = mensagem.ToString().Replace("\r\n", "<br>");
+            string mensagemFormatada = mensagem.ToString().Replace("\r\n", "<br>").Replace("\n", "<br>");
             mensagemFormatada = mensagemFormatada.Replace('\'', '"');
 
             switch (mensagem.MensagemTipo)

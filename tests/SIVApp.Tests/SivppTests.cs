@@ -82,6 +82,7 @@ public class SivppTests(Site site)
         var browser = Order(6301, "T63");
         browser.Click("adicionarButton");
         browser.Submit("Dianteira");
+        Assert.Contains("A foto não foi informada.", browser.Click("salvarButton"));
 
         Assert.Contains("A foto excede o tamanho máximo de 1 KB.", browser.Upload(new byte[1025]));
         Assert.Equal("0", site.Sql($"SELECT count(*) FROM Foto WHERE InspecaoId = '{Id(6301)}'"));
@@ -102,6 +103,12 @@ public class SivppTests(Site site)
         Assert.Contains("Foto enviada com sucesso.", browser.Click("startHiddenButton"));
         string id = site.Sql($"SELECT Id FROM Foto WHERE InspecaoId = '{Id(6401)}' AND LocalizacaoCodigo = 'DIA' AND Enviada = 1 AND Imagem = x'AB'");
         Assert.Equal(new byte[] { 0xAB }, File.ReadAllBytes(Path.Combine(site.Raiz, "App_Data/FotosRecebidas", id + ".png")));
+
+        // Once sent, the photo is what a later Nao on the same form returns to.
+        browser.Open("FotoManualSivppForm.aspx");
+        Assert.Contains("será enviada novamente", browser.Upload(new byte[] { 0xAC }));
+        browser.Answer("naoButton");
+        Assert.Equal("AB|1", site.Sql($"SELECT hex(Imagem), Enviada FROM Foto WHERE Id = '{id}'"));
 
         // Nao on a photo already sent puts the old image back; on a new photo it drops the photo.
         browser.Open("FotoManualSivppGrid.aspx");
@@ -132,7 +139,7 @@ public class SivppTests(Site site)
             browser.ClickRow("ENVIADA", "editarButton");
             browser.Upload(new byte[] { 0x22 });
             browser.Answer("simButton");
-            Assert.Contains("a alteração foi desfeita", browser.Click("startHiddenButton"));
+            Assert.Contains("a alteração foi desfeita. <br> <br>Detalhes: <br>", browser.Click("startHiddenButton"));
             Assert.Equal("01|1", Photo(6501));
 
             site.Sql($"UPDATE OrdemServico SET Situacao = 1, InspecaoEmitidaWS = 1 WHERE Numero = 6501");
