@@ -91,10 +91,11 @@ namespace SIVApp.Controller
         /// </summary>
         public Mensagem ObterFotosLocalizacao(out FotosLocalizacoesViewListInfo fotosLocalizacoesViewListInfo)
         {
-            FotoViewListInfo fotos;
             Mensagem mensagem = FotosLocalizacoesViewListInfo.TryGetFotosLocalizacoesViewListInfo(TipoServico, out fotosLocalizacoesViewListInfo);
-            if (mensagem.Sucesso) mensagem = ObterFotoViewListInfo(out fotos);
-            else return mensagem;
+            if (!mensagem.Sucesso) return mensagem;
+
+            FotoViewListInfo fotos;
+            mensagem = ObterFotoViewListInfo(out fotos);
 
             LocalizacaoComFotoCadastrada = TipoServico == "OUTROS"
                 ? fotos.Select(f => f.ImagemNome.Split('\'')).Where(p => p.Length > 2).Select(p => p[1]).ToList()
