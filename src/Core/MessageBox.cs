@@ -1,3 +1,4 @@
+using System.Web;
 using System.Web.UI;
 
 using OtimizaCoreSF;
@@ -32,7 +33,9 @@ namespace SIVApp.Core
             // a single-quoted JavaScript string. An O'Neil in the text becomes O"Neil.
             mensagem = mensagem.Replace('\'', '"');
 
-            string value = string.Format(template, "{", titulo, subtitulo, mensagem, "{", "}", "}");
+            // Title, subtitle and message are encoded for the JavaScript string, so an apostrophe, a
+            // backslash or a line break in any of them can't break the modal's script.
+            string value = string.Format(template, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagem), "{", "}", "}");
 
             // The key "ModalConfirmation" differs from "ModalMessage", so a confirmation and a
             // message can both be registered in the same request.
@@ -56,7 +59,7 @@ namespace SIVApp.Core
             mensagem = mensagem.Replace("\r\n", "<br>").Replace("\n", "<br>");
             mensagem = mensagem.Replace('\'', '"');
 
-            string value = string.Format(template, "{", titulo, subtitulo, mensagem, "{", "}", "}");
+            string value = string.Format(template, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagem), "{", "}", "}");
 
             // All message modals share the key "ModalMessage". Only the first one registered for a
             // given page type and key in a request is emitted.
@@ -79,7 +82,7 @@ namespace SIVApp.Core
             mensagem = mensagem.Replace("\r\n", "<br>").Replace("\n", "<br>");
             mensagem = mensagem.Replace('\'', '"');
 
-            string value = string.Format(template, "{", titulo, subtitulo, mensagem, "{", "}", "}");
+            string value = string.Format(template, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagem), "{", "}", "}");
 
             ScriptManager.RegisterStartupScript(pagina, pagina.Page.GetType(), "ModalMessage", value, true);
         }
@@ -100,7 +103,7 @@ namespace SIVApp.Core
             mensagem = mensagem.Replace("\r\n", "<br>").Replace("\n", "<br>");
             mensagem = mensagem.Replace('\'', '"');
 
-            string value = string.Format(template, "{", titulo, subtitulo, mensagem, "{", "}", "}");
+            string value = string.Format(template, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagem), "{", "}", "}");
 
             ScriptManager.RegisterStartupScript(pagina, pagina.Page.GetType(), "ModalMessage", value, true);
         }
@@ -121,7 +124,7 @@ namespace SIVApp.Core
             mensagem = mensagem.Replace("\r\n", "<br>").Replace("\n", "<br>");
             mensagem = mensagem.Replace('\'', '"');
 
-            string value = string.Format(template, "{", titulo, subtitulo, mensagem, "{", "}", "}");
+            string value = string.Format(template, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagem), "{", "}", "}");
 
             ScriptManager.RegisterStartupScript(pagina, pagina.Page.GetType(), "ModalMessage", value, true);
         }
@@ -154,12 +157,12 @@ namespace SIVApp.Core
             {
                 case MensagemTipoEnum.ERRO_VALIDACAO:
                     {
-                        value = string.Format(templateAviso, "{", titulo, subtitulo, mensagemFormatada, "{", "}", "}");
+                        value = string.Format(templateAviso, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagemFormatada), "{", "}", "}");
                         break;
                     }
                 case MensagemTipoEnum.ERRO_BUSINESS:
                     {
-                        value = string.Format(templateErro, "{", titulo, subtitulo, mensagemFormatada, "{", "}", "}");
+                        value = string.Format(templateErro, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagemFormatada), "{", "}", "}");
                         break;
                     }
                 // Any type not listed falls through to the fatal template, so value is never left
@@ -167,7 +170,7 @@ namespace SIVApp.Core
                 case MensagemTipoEnum.ERRO_FATAL:
                 default:
                     {
-                        value = string.Format(templateExc, "{", titulo, subtitulo, mensagemFormatada, "{", "}", "}");
+                        value = string.Format(templateExc, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagemFormatada), "{", "}", "}");
                         break;
                     }
             }
@@ -189,7 +192,7 @@ namespace SIVApp.Core
             // startHiddenButton.
             const string template = @"parent.modal.show( {0} target: '#modal-loading', title: '{1}', description: '{2}', callback: function() {3} window.console.log('ModalLoading Callback()'); document.getElementById('startHiddenButton').click(); {4} {5});";
 
-            string value = string.Format(template, "{", titulo, subtitulo, "{", "}", "}");
+            string value = string.Format(template, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), "{", "}", "}");
 
             ScriptManager.RegisterStartupScript(pagina, pagina.Page.GetType(), "ModalLoading", value, true);
         }

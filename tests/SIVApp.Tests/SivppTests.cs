@@ -139,7 +139,8 @@ public class SivppTests(Site site)
             browser.ClickRow("ENVIADA", "editarButton");
             browser.Upload(new byte[] { 0x22 });
             browser.Answer("simButton");
-            Assert.Contains("a alteração foi desfeita. <br> <br>Detalhes: <br>", browser.Click("startHiddenButton"));
+            // The message reaches the modal's script encoded for its JavaScript string.
+            Assert.Contains(@"a alteração foi desfeita. \u003cbr\u003e \u003cbr\u003eDetalhes: \u003cbr\u003e", browser.Click("startHiddenButton"));
             Assert.Equal("01|1", Photo(6501));
 
             site.Sql($"UPDATE OrdemServico SET Situacao = 1, InspecaoEmitidaWS = 1 WHERE Numero = 6501");
