@@ -36,14 +36,14 @@ namespace SIVApp
         /// </summary>
         protected void simButton_Click(object sender, EventArgs e)
         {
-            _mainController.MensagemConfirmacaoOnAfterClose(this, new MainController.ConfirmacaoEventArgs(MainController.DialogResultEnun.Sim));
+            _mainController.MensagemConfirmacaoOnAfterClose(this, new MainController.ConfirmacaoEventArgs(MainController.DialogResultEnum.Sim));
         }
 
         protected void naoButton_Click(object sender, EventArgs e)
         {
             // The No answer is relayed the same way; subscribers perform no action for it but
             // still unsubscribe.
-            _mainController.MensagemConfirmacaoOnAfterClose(this, new MainController.ConfirmacaoEventArgs(MainController.DialogResultEnun.Nao));
+            _mainController.MensagemConfirmacaoOnAfterClose(this, new MainController.ConfirmacaoEventArgs(MainController.DialogResultEnum.Nao));
         }
 
         protected void startHiddenButton_Click(object sender, EventArgs e)

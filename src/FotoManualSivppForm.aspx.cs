@@ -153,8 +153,8 @@ namespace SIVApp
         /// <summary>
         /// Salvar a foto.
         /// </summary>
-        /// <param name="voltarTelaAnteior">Se true retorna para tela anterior. Se false recarrega o Objeto de Negócios.</param>
-        private void Salvar(bool voltarTelaAnteior)
+        /// <param name="voltarTelaAnterior">Se true retorna para tela anterior. Se false recarrega o Objeto de Negócios.</param>
+        private void Salvar(bool voltarTelaAnterior)
         {
 
             // Nothing to save until an image has been assigned.
@@ -175,7 +175,7 @@ namespace SIVApp
                 return;
             }
 
-            if (voltarTelaAnteior)
+            if (voltarTelaAnterior)
             {
                 _controller.End();
                 Response.Redirect("FotoManualSivppGrid.aspx");
@@ -206,7 +206,7 @@ namespace SIVApp
             {
                 _mainController.MensagemConfirmacaoAfterClose -= _mainController_MensagemConfirmacaoAfterClose;
                 //selecionou não enviar a foto.
-                if (e.DialogResult != MainController.DialogResultEnun.Sim)
+                if (e.DialogResult != MainController.DialogResultEnum.Sim)
                 {
                     OtimizaCoreSF.Mensagem msg = _controller.DesfazerAlteracao();
                     if (!msg.Sucesso)
@@ -307,7 +307,7 @@ namespace SIVApp
             {
                 _mainController.MensagemConfirmacaoAfterClose -= _mainController_MensagemConfirmacaoInclusaoAfterClose;
                 //selecionou não enviar a foto.
-                if (e.DialogResult != MainController.DialogResultEnun.Sim)
+                if (e.DialogResult != MainController.DialogResultEnum.Sim)
                 {
                     OtimizaCoreSF.Mensagem msg = _controller.DesfazerAlteracao();
                     if (!msg.Sucesso)

@@ -211,7 +211,7 @@ namespace SIVApp
             // registered on that page, not on this grid.
             Page senderPage = (Page)sender;
 
-            if (e.DialogResult == MainController.DialogResultEnun.Sim)
+            if (e.DialogResult == MainController.DialogResultEnum.Sim)
             {
                 // Deletes the record whose key ArmazenarSelecaoGrid stored before the dialog was
                 // shown.

@@ -109,8 +109,8 @@ namespace SIVApp
         /// <summary>
         /// Salvar a foto.
         /// </summary>
-        /// <param name="voltarTelaAnteior">Se true retorna para tela anterior. Se false recarrega o Objeto de Negócios.</param>
-        private void Salvar(bool voltarTelaAnteior)
+        /// <param name="voltarTelaAnterior">Se true retorna para tela anterior. Se false recarrega o Objeto de Negócios.</param>
+        private void Salvar(bool voltarTelaAnterior)
         {
             // Form values must be pushed into the object before the save, or edits since the last
             // bind would be lost.
@@ -122,7 +122,7 @@ namespace SIVApp
                 return;
             }
 
-            if (voltarTelaAnteior)
+            if (voltarTelaAnterior)
             {
                 _controller.End();
                 Response.Redirect("FotoManualSivwinGrid.aspx");

@@ -100,7 +100,7 @@ namespace SIVApp
             Salvar(true);
         }
 
-        private void Salvar(bool voltarTelaAnteior)
+        private void Salvar(bool voltarTelaAnterior)
         {
             // Maps the form values onto the photo before saving; saving first would miss the
             // edits.
@@ -113,7 +113,7 @@ namespace SIVApp
                 // On failure the user stays on the form with the edits kept.
                 return;
             }
-            if (voltarTelaAnteior)
+            if (voltarTelaAnterior)
             {
                 _controller.End();
                 Response.Redirect("FotoManualSivwinGrid.aspx");

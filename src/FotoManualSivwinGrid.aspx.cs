@@ -277,7 +277,7 @@ namespace SIVApp
             // The handler receives the page through sender, and all messages and scripts are
             // registered on that page.
             var page = (Page)sender;
-            if (e.DialogResult == MainController.DialogResultEnun.Sim)
+            if (e.DialogResult == MainController.DialogResultEnum.Sim)
             {
                 var mensagem = this._controller.DeleteBusinessObject();
 
@@ -331,7 +331,7 @@ namespace SIVApp
                     string.Format(MensagemConfirmacao.Foto_ConfirmacaoFotoRITraseira, "marcar"));
 
             // The toggle itself is not applied here; it waits for the confirmation handler below.
-            _mainController.MensagemConfirmacaoAfterClose += new MainController.ConfirmacaoEventHandler(_mainController_MensagemConfirmacaoFotoRITrasieraAfterClose);
+            _mainController.MensagemConfirmacaoAfterClose += new MainController.ConfirmacaoEventHandler(_mainController_MensagemConfirmacaoFotoRITraseiraAfterClose);
         }
 
         protected void riDianteiraButton_Click(object sender, EventArgs e)
@@ -369,13 +369,13 @@ namespace SIVApp
             _mainController.MensagemConfirmacaoAfterClose += new MainController.ConfirmacaoEventHandler(_mainController_MensagemConfirmacaoFotoRIDianteiraAfterClose);
         }
 
-        void _mainController_MensagemConfirmacaoFotoRITrasieraAfterClose(object sender, MainController.ConfirmacaoEventArgs e)
+        void _mainController_MensagemConfirmacaoFotoRITraseiraAfterClose(object sender, MainController.ConfirmacaoEventArgs e)
         {
             // Unsubscribing first makes the flag flip at most once per confirmation.
-            _mainController.MensagemConfirmacaoAfterClose -= _mainController_MensagemConfirmacaoFotoRITrasieraAfterClose;
+            _mainController.MensagemConfirmacaoAfterClose -= _mainController_MensagemConfirmacaoFotoRITraseiraAfterClose;
 
             Page page = (Page)sender;
-            if (e.DialogResult == MainController.DialogResultEnun.Sim)
+            if (e.DialogResult == MainController.DialogResultEnum.Sim)
             {
                 FotoManualSivwinFormController formController = WebControllerBase<FotoManualSivwinFormController>.Get();
 
@@ -403,7 +403,7 @@ namespace SIVApp
             _mainController.MensagemConfirmacaoAfterClose -= _mainController_MensagemConfirmacaoFotoRIDianteiraAfterClose;
 
             Page page = (Page)sender;
-            if (e.DialogResult == MainController.DialogResultEnun.Sim)
+            if (e.DialogResult == MainController.DialogResultEnum.Sim)
             {
                 FotoManualSivwinFormController formController = WebControllerBase<FotoManualSivwinFormController>.Get();
 
@@ -464,7 +464,7 @@ namespace SIVApp
             _mainController.MensagemConfirmacaoAfterClose -= _mainController_MensagemConfirmacaoFotoChassiAfterClose;
 
             Page page = (Page)sender;
-            if (e.DialogResult == MainController.DialogResultEnun.Sim)
+            if (e.DialogResult == MainController.DialogResultEnum.Sim)
             {
                 FotoManualSivwinFormController formController = WebControllerBase<FotoManualSivwinFormController>.Get();
 

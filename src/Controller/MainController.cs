@@ -14,7 +14,7 @@ namespace SIVApp.Controller
         /// <summary>
         /// Resposta do modal de confirmação.
         /// </summary>
-        public enum DialogResultEnun
+        public enum DialogResultEnum
         {
             Sim,
             Nao
@@ -25,12 +25,12 @@ namespace SIVApp.Controller
         /// </summary>
         public class ConfirmacaoEventArgs : EventArgs
         {
-            public ConfirmacaoEventArgs(DialogResultEnun dialogResult)
+            public ConfirmacaoEventArgs(DialogResultEnum dialogResult)
             {
                 DialogResult = dialogResult;
             }
 
-            public DialogResultEnun DialogResult { get; private set; }
+            public DialogResultEnum DialogResult { get; private set; }
         }
 
         public delegate void ConfirmacaoEventHandler(object sender, ConfirmacaoEventArgs e);
