@@ -109,12 +109,12 @@ namespace SIVApp
             SIVApp.Controller.FotoManualSivppGridController controllerFotoSivppGrid = WebControllerBase<SIVApp.Controller.FotoManualSivppGridController>.Get();
             controllerFotoSivppGrid.End();
 
-            FotoManualSivppGridController FotoSivppGridController = WebControllerBase<FotoManualSivppGridController>.Get();
-            FotoSivppGridController.InspecaoId = inspecaoId;
-            FotoSivppGridController.ServicoNumero = servicoNumero;
-            FotoSivppGridController.TipoServico = tipoServicoInmetro;
+            FotoManualSivppGridController fotoSivppGridController = WebControllerBase<FotoManualSivppGridController>.Get();
+            fotoSivppGridController.InspecaoId = inspecaoId;
+            fotoSivppGridController.ServicoNumero = servicoNumero;
+            fotoSivppGridController.TipoServico = tipoServicoInmetro;
 
-            var mensagem = FotoSivppGridController.ValidarParametros();
+            var mensagem = fotoSivppGridController.ValidarParametros();
             if (!mensagem.Sucesso)
             {
                 MessageBox.Mostrar(this, MensagemTitulo.Geral_FalhaAoConsultar, string.Empty, mensagem);

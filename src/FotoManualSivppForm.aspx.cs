@@ -88,8 +88,8 @@ namespace SIVApp
                     return;
                 }
 
-                string contentType = Path.GetExtension(instanceControl.UploadedFiles[0].FileName);
-                if (!_controller.AtribuirImagem(instanceControl.UploadedFiles[0].FileBytes, MaskedString.RemoveMask(contentType)))
+                string extensao = Path.GetExtension(instanceControl.UploadedFiles[0].FileName);
+                if (!_controller.AtribuirImagem(instanceControl.UploadedFiles[0].FileBytes, MaskedString.RemoveMask(extensao)))
                 {
                     return;
                 }

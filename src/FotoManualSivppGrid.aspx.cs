@@ -124,8 +124,8 @@ namespace SIVApp
             ArmazenarSelecaoGrid();
             // The form controller is loaded here so the page opened in the new window finds the
             // record already selected.
-            FotoManualSivppFormController controllerModal = WebControllerBase<FotoManualSivppFormController>.Get();
-            Mensagem msgVisualizar = controllerModal.GetBusinessObject(_controller.GridViewSelectedKey);
+            FotoManualSivppFormController formController = WebControllerBase<FotoManualSivppFormController>.Get();
+            Mensagem msgVisualizar = formController.GetBusinessObject(_controller.GridViewSelectedKey);
             #region Validação
 
             if (!msgVisualizar.Sucesso)
@@ -156,8 +156,8 @@ namespace SIVApp
 
             #endregion
             ArmazenarSelecaoGrid();
-            FotoManualSivppFormController controllerModal = WebControllerBase<FotoManualSivppFormController>.Get();
-            Mensagem msgEditar = controllerModal.GetBusinessObject(_controller.GridViewSelectedKey);
+            FotoManualSivppFormController formController = WebControllerBase<FotoManualSivppFormController>.Get();
+            Mensagem msgEditar = formController.GetBusinessObject(_controller.GridViewSelectedKey);
             #region Validação
 
             if (!msgEditar.Sucesso)
@@ -171,10 +171,10 @@ namespace SIVApp
 
             // Copies the order context into the form controller, because the edit page reads it
             // from there rather than from this grid.
-            controllerModal.EmpresaId = _controller.EmpresaId;
-            controllerModal.OsSituacao = _controller.OsSituacao;
-            controllerModal.InspecaoEmitidaWS = _controller.InspecaoEmitidaWS;
-            controllerModal.ServicoNumero = _controller.ServicoNumero.ToString();
+            formController.EmpresaId = _controller.EmpresaId;
+            formController.OsSituacao = _controller.OsSituacao;
+            formController.InspecaoEmitidaWS = _controller.InspecaoEmitidaWS;
+            formController.ServicoNumero = _controller.ServicoNumero.ToString();
             
             Response.Redirect("FotoManualSivppForm.aspx");
         }

@@ -81,10 +81,9 @@ namespace SIVApp
 
                 if (instanceControl.UploadedFiles.Count() > 0)
                 {
-                    // The content type passed on is the file extension, for example ".jpg", with
-                    // its mask removed.
-                    string contentType = Path.GetExtension(instanceControl.UploadedFiles[0].FileName);
-                    _controller.FotoManual.AtribuirImagem(instanceControl.UploadedFiles[0].FileBytes, _controller.FotoManual.Nome, MaskedString.RemoveMask(contentType));
+                    // The file extension, for example ".jpg", is passed on with its mask removed.
+                    string extensao = Path.GetExtension(instanceControl.UploadedFiles[0].FileName);
+                    _controller.FotoManual.AtribuirImagem(instanceControl.UploadedFiles[0].FileBytes, _controller.FotoManual.Nome, MaskedString.RemoveMask(extensao));
                 }
             }
             catch (Exception)

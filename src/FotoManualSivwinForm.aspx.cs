@@ -68,17 +68,17 @@ namespace SIVApp
                 // Fetched again because the upload callback may run without Page_Load having set
                 // the field.
                 _controller = WebControllerBase<FotoManualSivwinFormController>.Get();
-                var s = (ASPxUploadControl)sender;
+                var instanceControl = (ASPxUploadControl)sender;
                 // Only the first uploaded file is used; with none, the photo is left unchanged.
-                if (s.UploadedFiles.Count() > 0)
+                if (instanceControl.UploadedFiles.Count() > 0)
                 {
-                    string extensao = System.IO.Path.GetExtension(s.UploadedFiles[0].FileName);
+                    string extensao = System.IO.Path.GetExtension(instanceControl.UploadedFiles[0].FileName);
                     // Mask characters are removed from the extension before it is stored with the
                     // image.
                     extensao = Otimiza.MaskedString.RemoveMask(extensao);
 
                     // Cada imagem e uma tabela no SIV WIN, nao pode haver nomes iguais
-                    _controller.FotoManual.AtribuirImagem(s.UploadedFiles[0].FileBytes, _controller.FotoManual.Nome, extensao);
+                    _controller.FotoManual.AtribuirImagem(instanceControl.UploadedFiles[0].FileBytes, _controller.FotoManual.Nome, extensao);
                 }
             }
             catch (System.Exception)
