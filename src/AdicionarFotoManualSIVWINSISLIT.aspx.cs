@@ -74,10 +74,8 @@ namespace SIVApp
         /// </summary>
         private void CriarFoto(int fotoTipoId, string fotoTipoDescricao)
         {
-            var mensagem = new Mensagem();
-
             FotoManualViewListInfo fotoManualViewListInfo;
-            mensagem = FotoManualViewListInfo.TryGetFotoAcessibilidade(_controller.InspecaoId, fotoTipoId, out fotoManualViewListInfo);
+            var mensagem = FotoManualViewListInfo.TryGetFotoAcessibilidade(_controller.InspecaoId, fotoTipoId, out fotoManualViewListInfo);
             if (!mensagem.Sucesso)
             {
                 MessageBox.MostrarErro(this, MensagemTitulo.Geral_FalhaAoConsultar, string.Empty, string.Format(MensagemErro.Geral_FalhaAoConectarBancoDados, mensagem.Descricao));
@@ -133,7 +131,6 @@ namespace SIVApp
 
         protected void fotoLocalizacaoRepeater_ItemDataBound(object sender, RepeaterItemEventArgs e)
         {
-            var criarFotoButton = e.Item.FindControl("criarFotoButton") as System.Web.UI.WebControls.Button;
             var incluidaHtmlGeneric = e.Item.FindControl("incluida") as HtmlGenericControl;
             var obrigatorioHtmlGeneric = e.Item.FindControl("obrigatorio") as HtmlGenericControl;
             var obrigatorioHidden = e.Item.FindControl("obrigatorioHidden") as HiddenField;

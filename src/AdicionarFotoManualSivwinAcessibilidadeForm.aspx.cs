@@ -80,7 +80,7 @@ namespace SIVApp
         private void CriarFoto(int fotoTipoId, string fotoTipoDescricao)
         {
             FotoManualViewListInfo fotoViewList;
-            OtimizaCoreSF.Mensagem mensagem = new OtimizaCoreSF.Mensagem();
+            OtimizaCoreSF.Mensagem mensagem;
 
             // Types 19 and 20 are looked up by description and not by id, so several photos of
             // these types can exist as long as their descriptions differ.
@@ -148,7 +148,6 @@ namespace SIVApp
 
         protected void fotoLocalizacaoRepeater_ItemDataBound(object sender, RepeaterItemEventArgs e)
         {
-            Button botaoCriarFoto = (Button)e.Item.FindControl("criarFotoButton");
             HtmlGenericControl icIncluida = (HtmlGenericControl)e.Item.FindControl("incluida");
             HtmlGenericControl icObrigatorio = (HtmlGenericControl)e.Item.FindControl("obrigatorio");
             HiddenField obrigatorioHiddenField = (HiddenField)e.Item.FindControl("obrigatorioHidden");

@@ -70,14 +70,12 @@ namespace SIVApp
 
             if (gridView.GetRowValues(gridView.FocusedRowIndex, gridView.KeyFieldName) != null)
             {
-                int key = (int)gridView.GetRowValues(gridView.FocusedRowIndex, gridView.KeyFieldName);
-                _controller.GridViewSelectedIntKey = key;
+                _controller.GridViewSelectedIntKey = (int)gridView.GetRowValues(gridView.FocusedRowIndex, gridView.KeyFieldName);
             }
 
             if (gridView.GetRowValues(gridView.FocusedRowIndex, "IdGuid") != null)
             {
-                Guid key = (Guid)gridView.GetRowValues(gridView.FocusedRowIndex, "IdGuid");
-                _controller.GridViewSelectedGuidKey = key;
+                _controller.GridViewSelectedGuidKey = (Guid)gridView.GetRowValues(gridView.FocusedRowIndex, "IdGuid");
             }
         }
 
@@ -89,14 +87,13 @@ namespace SIVApp
         private void AbrirServicoSivwin(int inspecaoId, int servicoNumero)
         {
             //Deleta o End da FotoManualSivwinGridController
-            SIVApp.Controller.FotoManualSivwinGridController controllerFotoSivwinGrid = WebControllerBase<SIVApp.Controller.FotoManualSivwinGridController>.Get();
-            controllerFotoSivwinGrid.End();
+            WebControllerBase<FotoManualSivwinGridController>.Get().End();
 
             FotoManualSivwinGridController fotoSivwinGridController = WebControllerBase<FotoManualSivwinGridController>.Get();
             fotoSivwinGridController.InspecaoId = inspecaoId;
             fotoSivwinGridController.ServicoNumero = servicoNumero;
 
-            Response.Redirect(string.Format("FotoManualSivwinGrid.aspx"));
+            Response.Redirect("FotoManualSivwinGrid.aspx");
         }
 
         /// <summary>
@@ -106,8 +103,7 @@ namespace SIVApp
         private void AbrirServicoSivpp(Guid inspecaoId, int servicoNumero, string tipoServicoInmetro)
         {
             //Deleta o End da FotoManualSivppGridController
-            SIVApp.Controller.FotoManualSivppGridController controllerFotoSivppGrid = WebControllerBase<SIVApp.Controller.FotoManualSivppGridController>.Get();
-            controllerFotoSivppGrid.End();
+            WebControllerBase<FotoManualSivppGridController>.Get().End();
 
             FotoManualSivppGridController fotoSivppGridController = WebControllerBase<FotoManualSivppGridController>.Get();
             fotoSivppGridController.InspecaoId = inspecaoId;
@@ -121,7 +117,7 @@ namespace SIVApp
                 return;
             }
 
-            Response.Redirect(string.Format("FotoManualSivppGrid.aspx"));
+            Response.Redirect("FotoManualSivppGrid.aspx");
         }
 
         protected void pesquisarButton_Click(object sender, EventArgs e)

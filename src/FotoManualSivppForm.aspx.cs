@@ -97,7 +97,7 @@ namespace SIVApp
                 // ImagemOriginal is set only after validation and assignment both succeed.
                 _controller.ImagemOriginal = instanceControl.UploadedFiles[0].FileBytes;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 _controller.End();
                 HttpContext.Current.Response.Redirect("FotoManualSivppGrid.aspx");

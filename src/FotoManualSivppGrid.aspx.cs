@@ -70,8 +70,7 @@ namespace SIVApp
             {
                 // The key field is assumed to hold a Guid; a different type would make this cast
                 // throw.
-                var selectedKey = (Guid)gridView.GetRowValues(gridView.FocusedRowIndex, gridView.KeyFieldName);
-                _controller.GridViewSelectedKey = selectedKey;
+                _controller.GridViewSelectedKey = (Guid)gridView.GetRowValues(gridView.FocusedRowIndex, gridView.KeyFieldName);
             }
         }
 
@@ -87,7 +86,7 @@ namespace SIVApp
 
         protected void gridCslaDataSource_SelectObject(object sender, Csla.Web.SelectObjectArgs e)
         {
-            FotoViewListInfo listaInfo = null;
+            FotoViewListInfo listaInfo;
             // On failure, BusinessObject stays unset, so the grid binds with no rows.
             Mensagem mensagem = _controller.ObterFotoViewListInfo(out listaInfo);
             if (!mensagem.Sucesso)

@@ -101,7 +101,7 @@ namespace SIVApp
 
             // For SISLIT, only riButton and chassiButton are hidden; riDianteiraButton stays
             // visible.
-            if (servico.TipoServicoInt == (int)TipoServicoEnum.SISLIT)
+            if (servico.TipoServico == TipoServicoEnum.SISLIT)
             {
                 this.riButton.Visible = false;
                 this.chassiButton.Visible = false;
@@ -120,9 +120,7 @@ namespace SIVApp
             // first avoids a failed unboxing cast to int.
             if (this.gridView.GetRowValues(this.gridView.FocusedRowIndex, this.gridView.KeyFieldName) != null)
             {
-                int key = (int)this.gridView.GetRowValues(this.gridView.FocusedRowIndex, this.gridView.KeyFieldName);
-
-                this._controller.GridViewSelectedKey = key;
+                this._controller.GridViewSelectedKey = (int)this.gridView.GetRowValues(this.gridView.FocusedRowIndex, this.gridView.KeyFieldName);
             }
         }
 

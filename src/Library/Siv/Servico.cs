@@ -21,12 +21,7 @@ namespace SIV.Library.Servicos
     {
         public int Numero { get; private set; }
 
-        public int TipoServicoInt { get; private set; }
-
-        public TipoServicoEnum TipoServico
-        {
-            get { return (TipoServicoEnum)TipoServicoInt; }
-        }
+        public TipoServicoEnum TipoServico { get; private set; }
 
         public int PortariaId { get; private set; }
 
@@ -47,7 +42,7 @@ namespace SIV.Library.Servicos
             servico = new Servico
             {
                 Numero = numero,
-                TipoServicoInt = Convert.ToInt32(linha["TipoServico"]),
+                TipoServico = (TipoServicoEnum)Convert.ToInt32(linha["TipoServico"]),
                 PortariaId = Convert.ToInt32(linha["PortariaId"]),
                 ProjetoId = Convert.ToInt32(linha["ProjetoId"])
             };
