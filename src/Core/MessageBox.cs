@@ -27,15 +27,7 @@ namespace SIVApp.Core
             // "{" and {6} becomes the closing "}".
             const string template = @"parent.modal.show( {0} target: '#modal-confirmation', title: '{1}', description: '{2}', message: '{3}', icon:'icon-question-circle', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
-            // Line breaks become <br> so they render inside the modal.
-            mensagem = mensagem.Replace("\r\n", "<br>").Replace("\n", "<br>");
-            // Single quotes are replaced with double quotes because the message is inserted inside
-            // a single-quoted JavaScript string. An O'Neil in the text becomes O"Neil.
-            mensagem = mensagem.Replace('\'', '"');
-
-            // Title, subtitle and message are encoded for the JavaScript string, so an apostrophe, a
-            // backslash or a line break in any of them can't break the modal's script.
-            string value = string.Format(template, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagem), "{", "}", "}");
+            string value = MontarScript(template, titulo, subtitulo, mensagem);
 
             // The key "ModalConfirmation" differs from "ModalMessage", so a confirmation and a
             // message can both be registered in the same request.
@@ -56,10 +48,7 @@ namespace SIVApp.Core
             // icon.
             const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-exclamation-triangle', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
-            mensagem = mensagem.Replace("\r\n", "<br>").Replace("\n", "<br>");
-            mensagem = mensagem.Replace('\'', '"');
-
-            string value = string.Format(template, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagem), "{", "}", "}");
+            string value = MontarScript(template, titulo, subtitulo, mensagem);
 
             // All message modals share the key "ModalMessage". Only the first one registered for a
             // given page type and key in a request is emitted.
@@ -79,10 +68,7 @@ namespace SIVApp.Core
             // This uses the same format as the other modals, with the information icon.
             const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-exclamation-circle', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
-            mensagem = mensagem.Replace("\r\n", "<br>").Replace("\n", "<br>");
-            mensagem = mensagem.Replace('\'', '"');
-
-            string value = string.Format(template, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagem), "{", "}", "}");
+            string value = MontarScript(template, titulo, subtitulo, mensagem);
 
             ScriptManager.RegisterStartupScript(pagina, pagina.Page.GetType(), "ModalMessage", value, true);
         }
@@ -100,10 +86,7 @@ namespace SIVApp.Core
             // This uses the same format as the other modals, with the check icon.
             const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-check', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
-            mensagem = mensagem.Replace("\r\n", "<br>").Replace("\n", "<br>");
-            mensagem = mensagem.Replace('\'', '"');
-
-            string value = string.Format(template, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagem), "{", "}", "}");
+            string value = MontarScript(template, titulo, subtitulo, mensagem);
 
             ScriptManager.RegisterStartupScript(pagina, pagina.Page.GetType(), "ModalMessage", value, true);
         }
@@ -121,10 +104,7 @@ namespace SIVApp.Core
             // This uses the same format as the other modals, with the error icon.
             const string template = @"parent.modal.show( {0} target: '#modal-message', title: '{1}', description: '{2}', message: '{3}', icon:'icon-frown-o', callback: function() {4} window.console.log('Callback'); {5} {6});";
 
-            mensagem = mensagem.Replace("\r\n", "<br>").Replace("\n", "<br>");
-            mensagem = mensagem.Replace('\'', '"');
-
-            string value = string.Format(template, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagem), "{", "}", "}");
+            string value = MontarScript(template, titulo, subtitulo, mensagem);
 
             ScriptManager.RegisterStartupScript(pagina, pagina.Page.GetType(), "ModalMessage", value, true);
         }
@@ -148,21 +128,19 @@ namespace SIVApp.Core
 
             string value = string.Empty;
 
-            // The text comes from Mensagem.ToString(), not only from Descricao, and it gets the
-            // same line-break and quote handling as the other methods.
-            string mensagemFormatada = mensagem.ToString().Replace("\r\n", "<br>").Replace("\n", "<br>");
-            mensagemFormatada = mensagemFormatada.Replace('\'', '"');
+            // The text comes from Mensagem.ToString(), not only from Descricao.
+            string texto = mensagem.ToString();
 
             switch (mensagem.MensagemTipo)
             {
                 case MensagemTipoEnum.ERRO_VALIDACAO:
                     {
-                        value = string.Format(templateAviso, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagemFormatada), "{", "}", "}");
+                        value = MontarScript(templateAviso, titulo, subtitulo, texto);
                         break;
                     }
                 case MensagemTipoEnum.ERRO_BUSINESS:
                     {
-                        value = string.Format(templateErro, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagemFormatada), "{", "}", "}");
+                        value = MontarScript(templateErro, titulo, subtitulo, texto);
                         break;
                     }
                 // Any type not listed falls through to the fatal template, so value is never left
@@ -170,7 +148,7 @@ namespace SIVApp.Core
                 case MensagemTipoEnum.ERRO_FATAL:
                 default:
                     {
-                        value = string.Format(templateExc, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagemFormatada), "{", "}", "}");
+                        value = MontarScript(templateExc, titulo, subtitulo, texto);
                         break;
                     }
             }
@@ -195,6 +173,26 @@ namespace SIVApp.Core
             string value = string.Format(template, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), "{", "}", "}");
 
             ScriptManager.RegisterStartupScript(pagina, pagina.Page.GetType(), "ModalLoading", value, true);
+        }
+
+        /// <summary>
+        /// Monta o script de um modal com mensagem a partir do seu template.
+        /// </summary>
+        /// <param name="template">Template do modal, com as chaves literais em {0}, {4}, {5} e {6}.</param>
+        /// <param name="titulo">Título da mensagem.</param>
+        /// <param name="subtitulo">Subtítulo da mensagem.</param>
+        /// <param name="mensagem">Texto da mensagem.</param>
+        private static string MontarScript(string template, string titulo, string subtitulo, string mensagem)
+        {
+            // Line breaks become <br> so they render inside the modal.
+            mensagem = mensagem.Replace("\r\n", "<br>").Replace("\n", "<br>");
+            // Single quotes are replaced with double quotes because the message is inserted inside
+            // a single-quoted JavaScript string. An O'Neil in the text becomes O"Neil.
+            mensagem = mensagem.Replace('\'', '"');
+
+            // Title, subtitle and message are encoded for the JavaScript string, so an apostrophe, a
+            // backslash or a line break in any of them can't break the modal's script.
+            return string.Format(template, "{", HttpUtility.JavaScriptStringEncode(titulo), HttpUtility.JavaScriptStringEncode(subtitulo), HttpUtility.JavaScriptStringEncode(mensagem), "{", "}", "}");
         }
 
         #endregion
